@@ -11,6 +11,7 @@ using Autodesk.AutoCAD.GraphicsInterface;
 using TORTERIO;
 using System.Reflection;
 using Microsoft.VisualBasic.CompilerServices;
+using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 
 namespace TORTERIO
 {
