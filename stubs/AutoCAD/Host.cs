@@ -15,7 +15,7 @@ namespace Autodesk.AutoCAD
     {
         private static readonly List<IExtensionApplication> applications = new List<IExtensionApplication>();
 
-        public static Dictionary<string, MethodInfo> Commands { get; } = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
+        private static readonly Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
 
         public static void Open(string dxfFile)
         {
@@ -29,7 +29,7 @@ namespace Autodesk.AutoCAD
             {
                 var command = method.GetCustomAttribute<CommandMethodAttribute>();
                 if (command != null)
-                    Commands[command.GlobalName] = method;
+                    commands[command.GlobalName] = method;
             }
             foreach (var type in types.Where(t => typeof(IExtensionApplication).IsAssignableFrom(t) && !t.IsAbstract))
             {
@@ -41,7 +41,7 @@ namespace Autodesk.AutoCAD
 
         public static void Run(string commandName)
         {
-            if (Commands.TryGetValue(commandName, out var method))
+            if (commands.TryGetValue(commandName, out var method))
                 method.Invoke(method.IsStatic ? null : Activator.CreateInstance(method.DeclaringType), null);
             else
                 Console.WriteLine("Unknown command \"" + commandName + "\"");
