@@ -37,7 +37,7 @@ namespace TORTERIO
                 {
                     TORTERIO.LayerContentShowLoad.Commands.PelteLorGrey();
                 }
-                pHiddenObjectsON = true;
+                pHiddenObjectsON = TORTERIO.LayerContentShowLoad.ObjsActivated is object && TORTERIO.LayerContentShowLoad.ObjsActivated.Count > 0;
             }
             // Focus returns to the drawing so the overlay repaints and keyboard input goes back to
             // the drawing area.

@@ -10,6 +10,7 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.GraphicsInterface;
 using TORTERIO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Microsoft.VisualBasic.CompilerServices;
 using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 
@@ -108,7 +109,7 @@ namespace TORTERIO
 
         private static void clearTransientGraphics()
         {
-            if (ObjsActivated is object && ObjsActivated.Count > 0)
+            if (ObjsActivated is object)
             {
                 try
                 {
@@ -245,21 +246,22 @@ namespace TORTERIO
                 // ends the reads, since the clones are kept outside the database.
                 TrAct = doc.TransactionManager.StartTransaction();
                 // Earlier transients are erased and their clones disposed first, so a second run
-                // never stacks two overlays or leaks entities.
-                if (ObjsActivated is object && ObjsActivated.Count > 0)
+                // never stacks two overlays or leaks entities or an empty collection.
+                if (ObjsActivated is object)
                     clearTransientGraphics();
                 // The collection is replaced before selection runs, so a failed or empty selection
                 // leaves an empty cache; callers test Count before reusing it.
                 ObjsActivated = new DBObjectCollection();
                 var pDocDB = doc.Database;
                 var pLayerList = getLayersToShow(ref pDocDB, ref TrAct, true, true);
-                // Layer names joined with commas form one LayerName filter that matches any of
-                // them; an empty list gives an empty pattern.
-                string pFilterOnLayers = Strings.Join(pLayerList.ToArray(), ",");
+                // Layer names, their wildcard characters escaped with a backquote, joined with commas
+                // form one LayerName filter that matches any of them; an empty list gives an empty
+                // pattern.
+                string pFilterOnLayers = Strings.Join(pLayerList.ConvertAll(n => Regex.Replace(n, "[#@.*?~\\[\\]`-]", "`$0")).ToArray(), ",");
                 var btrU = TrAct.GetObject(doc.Database.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
                 var pSelFilter = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.LayerName, pFilterOnLayers) });
-                // SelectAll collects entities from every layout, not only the current space, so
-                // btrU is fetched but plays no part in the selection.
+                // SelectAll collects entities from every layout, so those outside the current space
+                // btrU are skipped below.
                 var pSelRes = ed.SelectAll(pSelFilter);
                 if (pSelRes is object && pSelRes.Status == PromptStatus.OK && pSelRes.Value.Count > 0)
                 {
@@ -271,6 +273,8 @@ namespace TORTERIO
                         if (pSel_id.IsValid && !pSel_id.IsErased)
                         {
                             var pEntSel = TrAct.GetObject(pSel_id, OpenMode.ForRead) as Entity;
+                            if (pEntSel.BlockId != btrU.ObjectId)
+                                continue;
                             // Clones are drawn as transients instead of the database entities, so
                             // recolouring them never changes the drawing and they outlive the
                             // transaction.
@@ -298,6 +302,9 @@ namespace TORTERIO
             }
             catch (System.Exception ex)
             {
+                // A partial cache is dropped, so nothing half built is shown again later.
+                clearTransientGraphics();
+                sendMessage(ex.Message, false, false);
             }
             finally
             {

@@ -32,6 +32,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         // Nothing in the stand-in erases an object of the drawing.
         public bool IsErased => false;
+
+        public static bool operator ==(ObjectId a, ObjectId b)
+        {
+            return a.Object == b.Object;
+        }
+
+        public static bool operator !=(ObjectId a, ObjectId b)
+        {
+            return a.Object != b.Object;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ObjectId id && id == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return Object == null ? 0 : Object.GetHashCode();
+        }
     }
 
     public struct TypedValue
@@ -49,7 +69,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public abstract class DBObject : Drawable, IDisposable
     {
-        internal ObjectId ObjectId { get; set; }
+        public ObjectId ObjectId { get; internal set; }
 
         // The stand-in's objects hold nothing outside managed memory.
         public void Dispose()
@@ -67,6 +87,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string DxfName { get; }
 
         public string Layer { get; internal set; } = "0";
+
+        // The space (block table record) that holds the entity.
+        public ObjectId BlockId { get; internal set; }
 
         public Color Color { get; set; } = Color.ByLayer;
 
@@ -142,7 +165,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var layers = new LayerTable();
             LayerTableId = Add(layers);
+            // Model space is the current space; entities flagged as in paper space (group code 67) go to
+            // the paper space.
             CurrentSpaceId = Add(new BlockTableRecord());
+            var paperSpaceId = Add(new BlockTableRecord());
             var lines = File.ReadAllLines(dxfFile);
             string section = null, type = null;
             LayerTableRecord layer = null;
@@ -161,7 +187,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     else if (section == "TABLES" && value == "LAYER")
                         layers.Layers.Add(Add(layer = new LayerTableRecord()));
                     else if (section == "ENTITIES")
-                        Add(entity = new Entity(value));
+                        Add(entity = new Entity(value) { BlockId = CurrentSpaceId });
                 }
                 else if (code == 2 && type == "SECTION")
                     section = value;
@@ -173,6 +199,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     layer.IsOff = int.Parse(value) < 0;
                 else if (entity != null && code == 8)
                     entity.Layer = value;
+                else if (entity != null && code == 67)
+                    entity.BlockId = int.Parse(value) == 1 ? paperSpaceId : CurrentSpaceId;
             }
         }
 

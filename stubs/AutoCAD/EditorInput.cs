@@ -1,6 +1,8 @@
 // Stands in for the AutoCAD .NET API (EditorInput): the command line is the console.
 using System;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using Autodesk.AutoCAD.DatabaseServices;
 
 namespace Autodesk.AutoCAD.EditorInput
@@ -54,15 +56,40 @@ namespace Autodesk.AutoCAD.EditorInput
             this.database = database;
         }
 
-        // Every entity of the drawing whose layer is named in each LayerName value, a comma-separated
-        // list matched without regard to case, whatever the layer's state.
+        // Every entity of the drawing whose layer matches each LayerName value, a comma-separated list of
+        // wildcard patterns matched without regard to case, whatever the layer's state.
         public PromptSelectionResult SelectAll(SelectionFilter filter)
         {
-            var layerNames = filter.Values.Where(v => v.TypeCode == (int)DxfCode.LayerName).Select(v => Convert.ToString(v.Value).Split(','));
-            var ids = database.Entities.Where(e => layerNames.All(names => names.Contains(e.Layer, StringComparer.OrdinalIgnoreCase))).Select(e => e.ObjectId).ToArray();
+            var layerPatterns = filter.Values.Where(v => v.TypeCode == (int)DxfCode.LayerName).Select(v => Convert.ToString(v.Value).Split(',').Select(ToRegex).ToArray());
+            var ids = database.Entities.Where(e => layerPatterns.All(patterns => patterns.Any(p => p.IsMatch(e.Layer)))).Select(e => e.ObjectId).ToArray();
             if (ids.Length == 0)
                 return new PromptSelectionResult { Status = PromptStatus.Error };
             return new PromptSelectionResult { Status = PromptStatus.OK, Value = new SelectionSet(ids) };
+        }
+
+        // A wildcard pattern: # a digit, @ a letter, . a character that is neither, * any run of
+        // characters, ? any character, [...] one of a set ([~...] none of it), ~ first matches what the
+        // rest does not, and ` takes the next character as it is.
+        private static Regex ToRegex(string pattern)
+        {
+            bool negated = pattern.StartsWith("~");
+            var regex = new StringBuilder(negated ? "^(?!" : "^(");
+            for (int i = negated ? 1 : 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                if (c == '`' && i + 1 < pattern.Length)
+                    regex.Append(Regex.Escape(pattern[++i].ToString()));
+                else if (c == '[' && pattern.IndexOf(']', i + 1) > i + 1)
+                {
+                    int end = pattern.IndexOf(']', i + 1);
+                    string set = pattern.Substring(i + 1, end - i - 1);
+                    regex.Append(set.StartsWith("~") ? "[^" + Regex.Escape(set.Substring(1)) + "]" : "[" + Regex.Escape(set) + "]");
+                    i = end;
+                }
+                else
+                    regex.Append(c == '#' ? "[0-9]" : c == '@' ? "[A-Za-z]" : c == '.' ? "[^A-Za-z0-9]" : c == '*' ? ".*" : c == '?' ? "." : Regex.Escape(c.ToString()));
+            }
+            return new Regex(regex + "$)" + (negated ? ".*$" : ""), RegexOptions.IgnoreCase);
         }
 
         public void WriteMessage(string message)
