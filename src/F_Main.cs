@@ -1,5 +1,4 @@
 using System;
-using Microsoft.VisualBasic;
 
 namespace TORTERIO
 {
@@ -15,7 +14,7 @@ namespace TORTERIO
 
         private void CMD_ReleaseCache_Click(object sender, EventArgs e)
         {
-            TORTERIO.LayerContentShowLoad.Commands.TORTERIOLayerContentReset();
+            LayerContentShowLoad.Commands.TORTERIOLayerContentReset();
         }
 
         private void CMD_LayerONOFF_Click(object sender, EventArgs e)
@@ -24,20 +23,20 @@ namespace TORTERIO
             // out of step with the screen.
             if (pHiddenObjectsON)
             {
-                TORTERIO.LayerContentShowLoad.Commands.TORTERIOLayerContentHidePrevious();
+                LayerContentShowLoad.Commands.TORTERIOLayerContentHidePrevious();
                 pHiddenObjectsON = false;
             }
             else
             {
                 // Reuses cached clones when present; otherwise builds a fresh grey overlay from
                 // the current hidden layers.
-                if (TORTERIO.LayerContentShowLoad.ObjsActivated is object && TORTERIO.LayerContentShowLoad.ObjsActivated.Count > 0)
-                    TORTERIO.LayerContentShowLoad.Commands.PelteLorPrevious();
+                if (LayerContentShowLoad.ObjsActivated is object && LayerContentShowLoad.ObjsActivated.Count > 0)
+                    LayerContentShowLoad.Commands.PelteLorPrevious();
                 else
                 {
-                    TORTERIO.LayerContentShowLoad.Commands.PelteLorGrey();
+                    LayerContentShowLoad.Commands.PelteLorGrey();
                 }
-                pHiddenObjectsON = TORTERIO.LayerContentShowLoad.ObjsActivated is object && TORTERIO.LayerContentShowLoad.ObjsActivated.Count > 0;
+                pHiddenObjectsON = LayerContentShowLoad.ObjsActivated is object && LayerContentShowLoad.ObjsActivated.Count > 0;
             }
             // Focus returns to the drawing so the overlay repaints and keyboard input goes back to
             // the drawing area.

@@ -8,10 +8,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.GraphicsInterface;
-using TORTERIO;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using Microsoft.VisualBasic.CompilerServices;
 using OpenMode = Autodesk.AutoCAD.DatabaseServices.OpenMode;
 
 namespace TORTERIO
@@ -199,7 +196,7 @@ namespace TORTERIO
                 // With no active document there is no command line, so the message box is the only
                 // output.
                 if (toMsgBox || getCurrentDocument() is null)
-                    Interaction.MsgBox(mystr, MsgBoxStyle.OkOnly, TORTERIO.My.MyProject.Application.Info.AssemblyName + " - Message");
+                    Interaction.MsgBox(mystr, MsgBoxStyle.OkOnly, My.MyProject.Application.Info.AssemblyName + " - Message");
                 else
                 {
                     if (getCurrentEditor() is object)
@@ -218,10 +215,10 @@ namespace TORTERIO
             {
                 // dontSendPostCommandPrompt is true during loading so each line does not trigger a
                 // fresh prompt.
-                sendMessage(TORTERIO.My.MyProject.Application.Info.AssemblyName + " loading (for internal use only)", false, true);
+                sendMessage(My.MyProject.Application.Info.AssemblyName + " loading (for internal use only)", false, true);
                 sendMessage("   Commands defined:", false, true);
                 sendMessage("      TORTERIOLayerContent_ShowForm", false, true);
-                sendMessage(TORTERIO.My.MyProject.Application.Info.Copyright, false, true);
+                sendMessage(My.MyProject.Application.Info.Copyright, false, true);
                 // The tool window opens at load only when an editor exists, such as when the
                 // plug-in is loaded into an open drawing.
                 if (getCurrentEditor() is object)
