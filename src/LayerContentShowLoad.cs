@@ -98,7 +98,7 @@ namespace TORTERIO
                     foreach (Entity pObj in ObjsActivated)
                         pTransMgr.EraseTransient(pObj, pIntCol);
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
@@ -120,7 +120,7 @@ namespace TORTERIO
                         pObj.Dispose();
                     }
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
                 try
@@ -128,13 +128,13 @@ namespace TORTERIO
                     ObjsActivated.Dispose();
                     ObjsActivated = null;
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                 }
             }
         }
 
-        private static List<string> getLayersToShow(ref Database AcadDocDB, ref Transaction TrAct, bool addFrozen, bool addOFF)
+        private static List<string> getLayersToShow(Database AcadDocDB, Transaction TrAct, bool addFrozen, bool addOFF)
         {
             var rv = new List<string>();
             var pLayerTable = TrAct.GetObject(AcadDocDB.LayerTableId, OpenMode.ForRead) as LayerTable;
@@ -164,7 +164,7 @@ namespace TORTERIO
             {
                 rv = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
             }
             return rv;
@@ -178,7 +178,7 @@ namespace TORTERIO
                 if (getCurrentDocument() is object && getCurrentDocument().Editor is object)
                     rv = getCurrentDocument().Editor;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
             }
             return rv;
@@ -232,9 +232,9 @@ namespace TORTERIO
 
         private static void PelteLor(bool asGrey)
         {
-            var doc = default(Document);
-            var ed = default(Editor);
-            var TrAct = default(Transaction);
+            Document doc = null;
+            Editor ed = null;
+            Transaction TrAct = null;
             try
             {
                 doc = getCurrentDocument();
@@ -249,8 +249,7 @@ namespace TORTERIO
                 // The collection is replaced before selection runs, so a failed or empty selection
                 // leaves an empty cache; callers test Count before reusing it.
                 ObjsActivated = new DBObjectCollection();
-                var pDocDB = doc.Database;
-                var pLayerList = getLayersToShow(ref pDocDB, ref TrAct, true, true);
+                var pLayerList = getLayersToShow(doc.Database, TrAct, true, true);
                 // Layer names, their wildcard characters escaped with a backquote, joined with commas
                 // form one LayerName filter that matches any of them; an empty list gives an empty
                 // pattern.
@@ -264,8 +263,7 @@ namespace TORTERIO
                 {
                     var pTransMgr = TransientManager.CurrentTransientManager;
                     var pIntCol = new IntegerCollection();
-                    var pSelRes_ids = pSelRes.Value.GetObjectIds();
-                    foreach (ObjectId pSel_id in pSelRes_ids)
+                    foreach (ObjectId pSel_id in pSelRes.Value.GetObjectIds())
                     {
                         if (pSel_id.IsValid && !pSel_id.IsErased)
                         {
@@ -277,11 +275,11 @@ namespace TORTERIO
                             // transaction.
                             var pEntClone = (Entity)pEntSel.Clone();
                             if (asGrey)
-                                pEntClone.Color = Autodesk.AutoCAD.Colors.Color.FromRgb((byte)128, (byte)128, (byte)128);
+                                pEntClone.Color = Autodesk.AutoCAD.Colors.Color.FromRgb(128, 128, 128);
                             else
                             {
                                 // Show in Red
-                                pEntClone.Color = Autodesk.AutoCAD.Colors.Color.FromRgb((byte)255, (byte)0, (byte)0);
+                                pEntClone.Color = Autodesk.AutoCAD.Colors.Color.FromRgb(255, 0, 0);
                             }
                             // The collection owns these clones until clearTransientGraphics
                             // disposes them.
