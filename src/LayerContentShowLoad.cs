@@ -254,10 +254,10 @@ namespace TORTERIO
                 // form one LayerName filter that matches any of them; an empty list gives an empty
                 // pattern.
                 string pFilterOnLayers = Strings.Join(pLayerList.ConvertAll(n => Regex.Replace(n, "[#@.*?~\\[\\]`-]", "`$0")).ToArray(), ",");
-                var btrU = TrAct.GetObject(doc.Database.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
+                var pCurrentSpace = TrAct.GetObject(doc.Database.CurrentSpaceId, OpenMode.ForRead) as BlockTableRecord;
                 var pSelFilter = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.LayerName, pFilterOnLayers) });
-                // SelectAll collects entities from every layout, so those outside the current space
-                // btrU are skipped below.
+                // SelectAll collects entities from every layout, so those outside pCurrentSpace are
+                // skipped below.
                 var pSelRes = ed.SelectAll(pSelFilter);
                 if (pSelRes is object && pSelRes.Status == PromptStatus.OK && pSelRes.Value.Count > 0)
                 {
@@ -268,7 +268,7 @@ namespace TORTERIO
                         if (pSel_id.IsValid && !pSel_id.IsErased)
                         {
                             var pEntSel = TrAct.GetObject(pSel_id, OpenMode.ForRead) as Entity;
-                            if (pEntSel.BlockId != btrU.ObjectId)
+                            if (pEntSel.BlockId != pCurrentSpace.ObjectId)
                                 continue;
                             // Clones are drawn as transients instead of the database entities, so
                             // recolouring them never changes the drawing and they outlive the
